@@ -1,0 +1,11 @@
+using System.Windows;
+using System.Windows.Controls;
+using Pfz.AnimationManagement;
+using Pfz.AnimationManagement.Abstract;
+
+namespace ShootEmUp
+{
+    public partial class PlayerCharacter
+    {
+    }
+}
