@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using ShootEmUp.Animations;
 using Pfz.AnimationManagement;
 using Pfz.AnimationManagement.Wrappers;
 using Pfz.AnimationManagement.Rules;

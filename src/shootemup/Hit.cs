@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using ShootEmUp.Animations;
 using Pfz.AnimationManagement;
 using Pfz.AnimationManagement.Wrappers;
 using Pfz.AnimationManagement.Rules;
@@ -57,7 +56,7 @@ namespace ShootEmUp
         {
             return AnimationBuilder.BeginSequence(false)
                 .Add(() => MainPage._instance.canvas.Children.Add(this))
-                .PlaySound(()=>MainPage._instance.mediaElementHit,255d/ this._intensity,1)
+                .PlaySound(()=>MainPage._instance.mediaElementHit,this._intensity / 255d,1)
                 .Range(0, 20, 0.1, value => this.Size = value)
                 .Add(() => MainPage._instance.canvas.Children.Remove(this))
                 .EndSequence();

@@ -282,6 +282,7 @@ namespace ShootEmUp
                 {
                     var children = canvas.Children;
                     children.Remove(PlayerCharacter._instance);
+                    canvas.Cursor = null;
                     gameOver.Opacity = 0;
                     gameOver.Width = canvas.Width;
                     gameOver.Height = canvas.Height;
@@ -325,6 +326,7 @@ namespace ShootEmUp
                     {
                         canvasChildren.Clear();
                         canvasChildren.Add(message);
+                        canvas.Cursor = null;
                     }, null, null).
                     Range(0.0, 1.0, 3.0, value => message.Opacity = value).
                     Add(_CreateRandomExplosions()).

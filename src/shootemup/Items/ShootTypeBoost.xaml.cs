@@ -40,7 +40,7 @@ namespace ShootEmUp.Items
                     var positionedScore = new PositionedScore();
                     var animation = AnimationBuilder
                         .BeginSequence()
-                        .PlaySound(() => MainPage._instance.mediaElementItemAsPoints)
+                        .PlaySound(() => MainPage._instance.mediaElementItemAsPoints, 0.6, 1)
                         .Add(() => MainPage._instance.canvas.Children.Remove(this))
                         .Add(positionedScore.CreateAnimation(this.GetCenterX(), this.GetCenterY(), 1500))
                         .EndSequence();
@@ -56,7 +56,7 @@ namespace ShootEmUp.Items
                 // time and its reset cannot cut a later boost short.
                 var animation = AnimationBuilder
                     .BeginSequence()
-                    .PlaySound(() => MainPage._instance.mediaElementGotItem)
+                    .PlaySound(() => MainPage._instance.mediaElementGotItem, 0.6, 1)
                     .Add(() => MainPage._instance.canvas.Children.Remove(this))
                     .Add(() => Laser._areShootsGreen = true)
                     .Wait(30)
