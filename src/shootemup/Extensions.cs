@@ -239,8 +239,8 @@ namespace ShootEmUp
         {
             var uri = new Uri("ShootEmUp;component/" + "Images/" + name + ".png", UriKind.Relative);
             BitmapSource returnValue = new BitmapImage();
-            Stream stream = Application.GetResourceStream(uri).Stream;
-            returnValue.SetSource(stream);
+            using (Stream stream = Application.GetResourceStream(uri).Stream)
+                returnValue.SetSource(stream);
             return returnValue;
         }
 

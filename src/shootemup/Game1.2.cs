@@ -68,14 +68,16 @@ namespace shootemup
 
             if (gamestate == 0)
             {
-                // Enter on the keyboard also claims controller one. Each block below rechecks
-                // gamestate == 0, so when several Start buttons are down in the same frame, the
-                // first pad tested wins and the later ones cannot overwrite the choice.
-                if (keyState.IsKeyDown(Keys.Enter) || GamePad.GetState(PlayerIndex.One).Buttons.Start == ButtonState.Pressed)
+                // Releasing Enter on the keyboard also claims controller one; that release is used
+                // up here, so the menu below does not confirm its first item with it. Each block
+                // below rechecks gamestate == 0, so when several Start buttons are down in the same
+                // frame, the first pad tested wins and the later ones cannot overwrite the choice.
+                if ((keyState.IsKeyUp(Keys.Enter) && lastkeyState.IsKeyDown(Keys.Enter)) || GamePad.GetState(PlayerIndex.One).Buttons.Start == ButtonState.Pressed)
                 {
                     if (gamestate == 0)
                     {
                         gamestate = 1;
+                        lastkeyState = keyState;
                         this.player = 1;
                         this.setsavedevice();
                         if (soundOn)

@@ -146,9 +146,9 @@ namespace shootemup
                         }
                         if (mirrorcell.X == playercell.X)
                         {
-                            if (mirrorcell.Y == playercell.Y + 1)
+                            if (mirrorcell.Y == playercell.Y - 1)
                             {
-                                if (playercell.Y - 1 > 0)
+                                if (playercell.Y - 1 > 1)
                                 {
 
                                     if (playercell.Y - 2 > 0)
@@ -243,9 +243,7 @@ namespace shootemup
                             if (mirrorcell.Y + 1 < 14)
                             {
 
-                                // This look-ahead uses a limit of 11 rather than the 14 used
-                                // elsewhere, so it only runs when mirrorcell.Y is 8 or less.
-                                if (mirrorcell.Y + 2 < 11)
+                                if (mirrorcell.Y + 2 < 14)
                                 {
 
                                     if (checkValueOfCell(Convert.ToInt32(mirrorcell.X - 1), Convert.ToInt32(((mirrorcell.Y + 2) - 1))) == 1 || checkValueOfCell(Convert.ToInt32((mirrorcell.X - 1)), Convert.ToInt32(((mirrorcell.Y + 2) - 1))) == -1)
@@ -278,9 +276,9 @@ namespace shootemup
                         }
                         if (mirrorcell.X == playercell.X)
                         {
-                            if (mirrorcell.Y + 1 == playercell.Y)
+                            if (mirrorcell.Y - 1 == playercell.Y)
                             {
-                                if (mirrorcell.Y - 1 > 0)
+                                if (mirrorcell.Y - 1 > 1)
                                 {
 
                                     if (mirrorcell.Y - 2 > 0)

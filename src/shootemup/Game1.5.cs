@@ -15,14 +15,15 @@ namespace shootemup
 {
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
+        static Random generator = new Random();
+
         /// <summary>
-        /// A new Random is built on every call, so the result depends only on the clock-based seed
-        /// at that moment. The lower bound is inclusive and the upper bound exclusive.
+        /// One Random, seeded once, serves every call. The lower bound is inclusive and the upper
+        /// bound exclusive.
         /// </summary>
         public int getnewrandom(int min, int max)
         {
 
-            Random generator = new Random();
             int newrandomgenerated = generator.Next(min, max);
 
             return newrandomgenerated;
@@ -48,7 +49,7 @@ namespace shootemup
 
             // Any id not in this list, including values outside 15 to 26, returns 1. An id must be
             // listed here before any later check can see it.
-            if ((temp!=23)&&(temp!=24)&&(temp!=40)&&(temp!=43)&&(!((temp>=15)&&(temp<=26)))&&(temp!=221)&&(temp!=222)&&(temp!=208)&&(temp!=223)&&(temp!=224)&&(temp!=186)&&(temp!=187)&&(temp!=188)&&(temp!=189)&&(temp!=205)&&(temp!=18)&&(temp!=120)&&(temp!=121)&&(temp!=30)&&(temp!=107)&&(temp!=108)&&(temp!=109)&&(temp!=110)&&(temp!=124)&&(temp!=125)&&(temp!=126)&&(temp!=127)&&(temp!=128)&&(temp!=97)&&(temp!=220)&&(temp!=256)&&(temp!=258)&&(temp!=259)&&(temp!=285)&&(temp!=286)&&(temp!=287)&&(temp!=288)&&(temp!=274)&&(temp!=289)&&(temp!=330)&&(temp!=331)&&(temp!=332)&&(temp!=282)&&(temp!=283)&&(temp!=307)&&(temp!=322)&&(temp!=303)&&(temp!=305)&&(temp!=318)&&(temp!=320)&&(temp!=333)&&(temp!=334)&&(temp!=335)&&(temp!=308)&&(temp!=309)&&(temp!=304)&&(temp!=10)&&(temp!=17)&&(temp!=16)&&(temp!=41)&&(temp!=22)&&(temp!=27)&&(temp!=42)&&(temp!=26))  
+            if ((temp!=23)&&(temp!=24)&&(temp!=40)&&(temp!=43)&&(!((temp>=15)&&(temp<=26)))&&(temp!=221)&&(temp!=222)&&(temp!=208)&&(temp!=223)&&(temp!=224)&&(temp!=186)&&(temp!=187)&&(temp!=188)&&(temp!=189)&&(temp!=205)&&(temp!=18)&&(temp!=120)&&(temp!=121)&&(temp!=30)&&(temp!=107)&&(temp!=108)&&(temp!=109)&&(temp!=110)&&(temp!=124)&&(temp!=125)&&(temp!=126)&&(temp!=127)&&(temp!=128)&&(temp!=97)&&(temp!=220)&&(temp!=256)&&(temp!=258)&&(temp!=259)&&(temp!=285)&&(temp!=286)&&(temp!=287)&&(temp!=288)&&(temp!=274)&&(temp!=289)&&(temp!=330)&&(temp!=331)&&(temp!=332)&&(temp!=282)&&(temp!=283)&&(temp!=307)&&(temp!=322)&&(temp!=303)&&(temp!=305)&&(temp!=318)&&(temp!=320)&&(temp!=333)&&(temp!=334)&&(temp!=335)&&(temp!=308)&&(temp!=309)&&(temp!=304)&&(temp!=10)&&(temp!=17)&&(temp!=16)&&(temp!=41)&&(temp!=22)&&(temp!=27)&&(temp!=42)&&(temp!=26)&&(temp!=207)&&(temp!=209)&&(temp!=105)&&(temp!=106)&&(temp!=122)&&(temp!=111)&&(temp!=112)&&(temp!=113)&&(temp!=82)&&(temp!=225)&&(temp!=226)&&(temp!=227)&&(temp!=240)&&(temp!=241)&&(temp!=242)&&(temp!=243)&&(temp!=244)&&(temp!=270)&&(temp!=271)&&(temp!=272)&&(temp!=273)&&(temp!=2)&&(temp!=3))  
             {
                 return 1;
             }
