@@ -282,20 +282,12 @@ namespace ShootEmUp
         /// </summary>
         static System.Collections.Generic.IEnumerable< IAnimation > _RangeBySpeed< T >(Func<T> initialValueGetter, Func<T> finalValueGetter, Func<double> speedGetter, Action<T> update)
         {
-            #region Step 1: Store initial values
-
             var initialValue = initialValueGetter.Invoke();
             var finalValue = finalValueGetter.Invoke();
             var speed = speedGetter.Invoke();
 
-            #endregion
-
-            #region Step 2: Create animation
-
             var animation = AnimationBuilder.RangeBySpeed(initialValue, finalValue, speed, update);
             yield return animation;
-
-            #endregion
         }
 
         /// <summary>
@@ -305,8 +297,6 @@ namespace ShootEmUp
         /// </summary>
         public static T ExplodeIfDead< T >(this T animationBuilder, Enemy enemy, double time) where T : IAnimationBuilder
         {
-            #region Step 1: Some elaborate calculation based on the enemy
-           
             var canvasChildren = MainPage._instance.canvas.Children;
             // The explosion is created once when the animation is built, and the same sprite is
             // reused each time the condition fires.
@@ -319,9 +309,6 @@ namespace ShootEmUp
             if (time > 1.0)
                 playbackRate = 1.0 / time;
 
-            #endregion
-
-            #region Step 2: Create and add animation
             var animation = AnimationBuilder.
 
                 BeginRunCondition( () => enemy.Health <= 0 ).
@@ -360,7 +347,6 @@ namespace ShootEmUp
                 EndRunCondition()
                 ;
             animationBuilder.Add(animation);
-            #endregion
 
             return animationBuilder;
         }

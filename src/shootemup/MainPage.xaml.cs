@@ -277,7 +277,7 @@ namespace ShootEmUp
 
             // The sound comes first, so it starts as the screen begins to fade in.
             return
-                Extensions.PlaySound<SequenceBuilder<SequentialAnimationGroup>>(AnimationBuilder.BeginSequence(false), () => _GetExplosion(), 0.8, 1.0).
+                AnimationBuilder.BeginSequence(false).PlaySound(() => _GetExplosion(), 0.8, 1.0).
                 Add(() =>
                 {
                     var children = canvas.Children;
