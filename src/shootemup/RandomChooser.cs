@@ -29,15 +29,15 @@ namespace ShootEmUp
         {
             var index = MainPage._random.Next(_total);
             
-            var enumerator = 0;
+            var listIndex = 0;
             while (true)
             {
-                var tmp = _list[enumerator];
-                if (index < tmp.Key)
-                    return tmp.Value;
+                var pair = _list[listIndex];
+                if (index < pair.Key)
+                    return pair.Value;
 
-                enumerator++;
-                index -= tmp.Key;
+                listIndex++;
+                index -= pair.Key;
             }
         }
     }

@@ -38,9 +38,9 @@ namespace ShootEmUp
 				_intensity = value;
 
 				// Diameter grows from 1 to 3, e.g. intensity 10 gives 2.
-				double s = (value / (MaxIntensity / 2.0)) + 1;
-				ellipse.Width = s;
-				ellipse.Height = s;
+				double diameter = (value / (MaxIntensity / 2.0)) + 1;
+				ellipse.Width = diameter;
+				ellipse.Height = diameter;
 			}
 		}
 

@@ -54,9 +54,6 @@ namespace ShootEmUp.Levels
         {
             var random = MainPage._random;
             var canvas = MainPage._instance.canvas;
-            // Unused below; the loop reads canvas.Width and canvas.Height directly.
-            double width = canvas.Width;
-            double height = canvas.Height;
 
             var parall = new ParallelAnimationGroup();
             for (int i = 0; i < count; i++)
